@@ -34,6 +34,7 @@ public class Level
         audio.coin = new AudioClip { name = "coin" };
         audio.Break = new AudioClip { name = "break" };
         audio.win = new AudioClip { name = "win" };
+        // The win particles' prefab: the stand-in has no assets, so it stands in the scene.
         audio.WinParticle = Add("WinParticle");
         audio.WinParticle.AddComponent<ParticleSystem>();
 

@@ -33,7 +33,7 @@ namespace UnityEngine
 
         public override bool Equals(object other)
         {
-            return other is Object o && this == o;
+            return base.Equals(other);
         }
 
         public override int GetHashCode()

@@ -8,7 +8,7 @@ using Xunit;
 /// </summary>
 public class AdTests : WorldTest
 {
-    static SDKManager Begin(string channel, SDKType type = SDKType.AD, bool android = true)
+    static SDKManager Begin(string channel, SDKType type = SDKType.AD, bool android = true, System.Action<SDKManager> serialize = null)
     {
         if (android)
         {
@@ -18,6 +18,7 @@ public class AdTests : WorldTest
         var g = Level.Make("SDK");
         var sdk = g.AddComponent<SDKManager>();
         sdk.m_SDKType = type;
+        serialize?.Invoke(sdk);
         g.SetActive(true);
         World.Frame(0.1f);
         return sdk;
@@ -123,13 +124,11 @@ public class AdTests : WorldTest
     [Fact]
     public void BannerTimerAndSdkMessages()
     {
-        Application.platform = RuntimePlatform.Android;
-        AndroidJavaObject.channel = "oppo";
-        var g = Level.Make("SDK");
-        var sdk = g.AddComponent<SDKManager>();
-        Serialize(sdk, "IsUpdateShowBanner", true);
-        Serialize(sdk, "UpdateShowBannerTime", 1f);
-        g.SetActive(true);
+        var sdk = Begin("oppo", SDKType.AD, true, s =>
+        {
+            Serialize(s, "IsUpdateShowBanner", true);
+            Serialize(s, "UpdateShowBannerTime", 1f);
+        });
         int Banners() => Calls().FindAll(c => c == "UShowBanner()").Count;
 
         Frames(4, 0.25f);
@@ -162,14 +161,7 @@ public class AdTests : WorldTest
     [InlineData("oppo", SDKType.AD, false)]
     public void EscapeQuitsOrAsksTheActivity(string channel, SDKType type, bool quits)
     {
-        Application.platform = RuntimePlatform.Android;
-        AndroidJavaObject.channel = channel;
-        var g = Level.Make("SDK");
-        var sdk = g.AddComponent<SDKManager>();
-        sdk.m_SDKType = type;
-        Serialize(sdk, "UpdateToQuit", true);
-        g.SetActive(true);
-        World.Frame(0.1f);
+        Begin(channel, type, true, s => Serialize(s, "UpdateToQuit", true));
 
         Input.PressKey(KeyCode.Escape);
         World.Frame(0.1f);

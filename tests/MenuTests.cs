@@ -64,16 +64,7 @@ public class MenuTests : WorldTest
     [Fact]
     public void AudioManagerKeepsTheFirstAndPlaysEachClip()
     {
-        var first = new GameObject("Audio");
-        var audio = first.AddComponent<audiomanager>();
-        audio.AS = first.AddComponent<AudioSource>();
-        audio.hit = new AudioClip { name = "hit" };
-        audio.Horn = new AudioClip { name = "horn" };
-        audio.coin = new AudioClip { name = "coin" };
-        audio.Break = new AudioClip { name = "break" };
-        audio.win = new AudioClip { name = "win" };
-        audio.WinParticle = new GameObject("WinParticle");
-        new GameObject("Finish").AddComponent<FinishPointSc>();
+        var audio = new Level().audio;
         var second = new GameObject("Audio 2");
         second.AddComponent<audiomanager>();
         World.Frame(0.1f);
