@@ -25,11 +25,12 @@ public class EnemyCar : MonoBehaviour
 
     private void OnCollisionEnter(Collision other)
     {
-        // Reaching an "endmove" collider puts the rigidbody to sleep, but Translate keeps moving
-        // the transform.
+        // Reaching an "endmove" collider puts the rigidbody to sleep and disables the script, so
+        // Translate stops moving the transform.
         if (other.gameObject.tag == "endmove")
         {
             gameObject.GetComponent<Rigidbody>().Sleep();
+            enabled = false;
         }
     }
 

@@ -24,9 +24,7 @@ public class LeftCar : MonoBehaviour
     {
         if (move)
         {
-            // The step is 500*speed per frame, so for most speeds the car snaps straight to
-            // point1.
-            transform.position = Vector3.MoveTowards(transform.position, point1.position,500*speed);
+            transform.position = Vector3.MoveTowards(transform.position, point1.position, speed * Time.deltaTime);
         }
         else if (!move)
         {

@@ -25,10 +25,11 @@ public class RightCar : MonoBehaviour
 
     private void OnCollisionEnter(Collision other)
     {
-        // Sleep only affects physics; Translate keeps moving the car.
+        // Sleep only affects physics, so the script is disabled too to stop Translate.
         if (other.gameObject.tag == "endmove")
         {
             gameObject.GetComponent<Rigidbody>().Sleep();
+            enabled = false;
         }
     }
 }

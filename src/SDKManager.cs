@@ -39,8 +39,8 @@ public class SDKManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the instance set in Awake; before any Awake has run, the getter builds one with new,
-    /// which Unity does not attach to a GameObject.
+    /// Returns the instance set in Awake; before any Awake has run, the getter adds one to a new
+    /// GameObject, whose Awake sets it up as for a scene's.
     /// </summary>
     public static SDKManager Instance
     {
@@ -49,7 +49,7 @@ public class SDKManager : MonoBehaviour
 
             if (!instance)
             {
-                instance = new SDKManager();
+                instance = new GameObject("SDKManager").AddComponent<SDKManager>();
             }
             return instance;
         }

@@ -52,6 +52,9 @@ public class AdTests : WorldTest
         sdk.OnADClick(() => rewards++);
         Assert.Equal(1, rewards);
         Assert.Empty(Calls());
+        World.Clear();
+        SDKManager.Instance.AdShowRequest_Unity(ADSort.IMAGE, 1);
+        Assert.Empty(Calls());
     }
 
     [Theory]

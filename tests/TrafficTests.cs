@@ -77,7 +77,7 @@ public class TrafficTests : WorldTest
     {
         var car = Place("LeftCar", "Untagged", new Vector3(0, 0, 0), new Vector3(1, 1, 1), false);
         var left = car.AddComponent<LeftCar>();
-        left.speed = 0.01f;
+        left.speed = 50;
         left.point1 = Place("Point1", "left", new Vector3(10, 0, 0), new Vector3(1, 1, 1), false).transform;
         left.point2 = Place("Point2", "right", new Vector3(-10, 0, 0), new Vector3(1, 1, 1), false).transform;
         left.point1.gameObject.SetActive(true);
@@ -99,7 +99,7 @@ public class TrafficTests : WorldTest
     }
 
     [Fact]
-    public void EnemyAndRightCarsDriveAtSpeedPerSecondAndSleepAtEndmove()
+    public void EnemyAndRightCarsDriveAtSpeedPerSecondAndStopAtEndmove()
     {
         var enemy = Place("Enemy", "Untagged", new Vector3(0, 0, 0), new Vector3(1, 1, 1), false);
         enemy.AddComponent<EnemyCar>().speed = 2;
@@ -119,6 +119,10 @@ public class TrafficTests : WorldTest
         Frames(10);
         Assert.True(enemyBody.IsSleeping());
         Assert.True(rightBody.IsSleeping());
+        Vector3 enemyStop = enemy.transform.position, rightStop = right.transform.position;
+        Frames(5);
+        Assert.Equal(enemyStop, enemy.transform.position);
+        Assert.Equal(rightStop, right.transform.position);
     }
 
     [Fact]
