@@ -8,14 +8,14 @@ public class VehicleMovement : MonoBehaviour
     /// </summary>
     public float EndPoint_x, nextPosition_z, Speed;
     Vector3 StartPoint;
-    float temp, temp1;
+    float endX, targetX;
     public UIManager uim;
     void Start()
     {
         gameObject.tag = "Vehicle";
         StartPoint = transform.position;
-        temp = EndPoint_x;
-        temp1 = EndPoint_x;
+        endX = EndPoint_x;
+        targetX = EndPoint_x;
         uim = FindObjectOfType<UIManager>();
     }
 
@@ -23,25 +23,25 @@ public class VehicleMovement : MonoBehaviour
     void Update()
     {
         // Exact float equality works here because MoveTowards lands exactly on the target x.
-        if (transform.position.x != temp1)
+        if (transform.position.x != targetX)
         {
-            transform.position = Vector3.MoveTowards(transform.position, new Vector3(temp1, transform.position.y, transform.position.z), Speed * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, new Vector3(targetX, transform.position.y, transform.position.z), Speed * Time.deltaTime);
         }
         else
         {
             // At the far end it moves to nextPosition_z and turns; back at the start x it resets
             // the whole position, so z returns as well.
-            if (transform.position.x == temp)
+            if (transform.position.x == endX)
             {
                 transform.position = new Vector3(transform.position.x, transform.position.y, nextPosition_z);
                 transform.Rotate(new Vector3(0, 180, 0));
-                temp1 = StartPoint.x;
+                targetX = StartPoint.x;
             }
             else if (transform.position.x == StartPoint.x)
             {
                 transform.Rotate(new Vector3(0, -180, 0));
                 transform.position = StartPoint;
-                temp1 = EndPoint_x;
+                targetX = EndPoint_x;
             }
         }
     }
