@@ -46,12 +46,12 @@ public class PlayerCar : MonoBehaviour
     public void MoveCar()
     {
        
-        // While the button is held and the spline is not stopped, i rises once per frame; the text
-        // shows i+1, so it starts at 3.
+        // While the button is held and the spline is not stopped, heldFrames rises once per frame;
+        // the text shows heldFrames+1, so it starts at 3.
         if (Input.GetMouseButton(0)&&!GetComponent<SWS.splineMove>().stop)
         {
-            i++;
-            scoretxt.text = (i+1).ToString();
+            heldFrames++;
+            scoretxt.text = (heldFrames+1).ToString();
         }
 
         currentdistance = Vector3.Distance(startpoint, transform.position);
@@ -59,7 +59,7 @@ public class PlayerCar : MonoBehaviour
         // drop on a winding path.
         levelStatus.fillAmount = currentdistance / TotalDistance;
     }
-private int i = 1;
+private int heldFrames = 1;
 
     private void OnTriggerEnter(Collider other)
     {
