@@ -14,9 +14,9 @@ public class CarCrossMove : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        MoveBus();
+        MoveCar();
     }
-    public void MoveBus()
+    public void MoveCar()
     {
         // Same frame-dependent movement as the bus, without deltaTime.
         transform.Translate(Vector3.forward * speed);
