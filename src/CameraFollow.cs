@@ -18,9 +18,8 @@ public class CameraFollow : MonoBehaviour
         // Crash handlers set stop so the camera stays put after a collision.
         if(!stop)
         {
-            Vector3 pos = playercar.transform.position+offset; ;
-            Vector3 desiredpos= Vector3.Lerp(transform.position, pos, Speed);
-            transform.position = desiredpos;
+            Vector3 pos = playercar.transform.position+offset;
+            transform.position = Vector3.Lerp(transform.position, pos, Speed);
         }
     }
 }

@@ -4,7 +4,6 @@ using UnityEngine.SceneManagement;
 
 public class MainMenucanvas : MonoBehaviour
 {
-    int Temp;
     // Start is called before the first frame update
     void Start()
     {
@@ -18,7 +17,6 @@ public class MainMenucanvas : MonoBehaviour
     {
         // Picks a build index from 0 to 14, since Range with ints excludes the upper bound; index
         // 0 may be this menu scene itself.
-        Temp = Random.Range(0, 15);
-        SceneManager.LoadScene(Temp);
+        SceneManager.LoadScene(Random.Range(0, 15));
     }
 }

@@ -106,7 +106,6 @@ private int heldFrames = 1;
 
     public void CalculateTotalDistance()
     {
-        float totalpath = TotalDistance;
     }
 
     public void LoadNextLevel()
