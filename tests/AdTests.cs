@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J20 to J26: SDKManager on its own, as on the phone unless a test says otherwise. The SDK's
-/// replies are sent as messages to the "SDKManager" object, as the phone sends them.
+/// SDKManager on its own, as on the phone unless a test says otherwise. The SDK's replies are
+/// sent as messages to the "SDKManager" object, as the phone sends them.
 /// </summary>
 public class AdTests : WorldTest
 {

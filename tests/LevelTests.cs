@@ -3,8 +3,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// J3 to J12 on the example's level, run as on the phone; an "oppo" channel leaves each ad
-/// request as the game makes it.
+/// A level's start, drive, coin, crash, finish and buttons on the example's level, run as on the
+/// phone; an "oppo" channel leaves each ad request as the game makes it.
 /// </summary>
 public class LevelTests : WorldTest
 {

@@ -4,8 +4,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// J1, J2, J18 and J19: the splash loader, the main menu, the waypoint input demo and the audio
-/// manager.
+/// The splash loader, the main menu, the waypoint input demo and the audio manager.
 /// </summary>
 public class MenuTests : WorldTest
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J13 to J17: crossing, shuttle and side traffic, the horn and the camera, each on a small scene.
+/// Crossing, shuttle and side traffic, the horn and the camera, each on a small scene.
 /// </summary>
 public class TrafficTests : WorldTest
 {
